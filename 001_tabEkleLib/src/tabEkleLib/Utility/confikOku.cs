@@ -1,0 +1,44 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+using tabEkleLib.Utility;
+
+namespace tabEkleLib.Utility
+{
+    public class confikOku
+    {
+        string yol = Path.Combine(Application.StartupPath, "config.ini");
+
+        /// <summary>
+        /// Returns null when config.ini is missing instead of throwing; callers must handle that.
+        /// </summary>
+        public Fonksiyon FonksiyonKur()
+        {
+            if (!File.Exists(yol))
+                return null;
+
+            string[] satirlar = File.ReadAllLines(yol);
+
+            string server = "", user = "", sifre = "", database = "";
+
+            // Each key must start its line exactly, in lower case; a repeated key keeps the last
+            // value and a missing one leaves it empty.
+            foreach (string satir in satirlar)
+            {
+                if (satir.StartsWith("server="))
+                    server = satir.Replace("server=", "").Trim();
+
+                else if (satir.StartsWith("user="))
+                    user = satir.Replace("user=", "").Trim();
+
+                else if (satir.StartsWith("password="))
+                    sifre = satir.Replace("password=", "").Trim();
+
+                else if (satir.StartsWith("database="))
+                    database = satir.Replace("database=", "").Trim();
+            }
+
+            return new Fonksiyon($"Server={server};Database={database};User Id={user};Password={sifre};");
+        }
+    }
+}

@@ -1,0 +1,73 @@
+namespace Tablo
+{
+    using System;
+    using System.Data;
+    using System.Data.SqlClient;
+    using sql;
+    using ConfigOku;
+    
+    public class dataSet:DataSet
+    {
+        private Fonksiyon fonksiyon;
+        private SqlConnection con;
+
+        public dataSet()
+            : base()
+        {
+            confikOku configOku = new confikOku();
+            fonksiyon = configOku.FonksiyonKur();
+            con=fonksiyon.Baglan();
+        }
+
+        public DataTable Tablo(string sqlTabloIsmi)
+        {
+            SqlCommand SqlCommand=new SqlCommand("select * from "+GuvenliIsim(sqlTabloIsmi),con);
+            SqlDataAdapter SqlDataAdapter=new SqlDataAdapter(SqlCommand);
+            // Fill names the loaded table after the argument, so Tables can find it under that
+            // same name.
+            SqlDataAdapter.Fill(this, sqlTabloIsmi);
+            return Tables[sqlTabloIsmi];
+        }
+
+        public DataTable Update(DataTable table)
+        {
+            string TableName = table.TableName;
+            SqlCommand SqlCommand = new SqlCommand("select * from "+GuvenliIsim(TableName), con);
+            SqlDataAdapter SqlDataAdapter = new SqlDataAdapter(SqlCommand);
+            SqlCommandBuilder SqlCommandBuilder = new System.Data.SqlClient.SqlCommandBuilder(SqlDataAdapter);
+            
+            // The command builder derives these commands from the select, so the table needs a
+            // primary key or unique column.
+            SqlDataAdapter.DeleteCommand = SqlCommandBuilder.GetDeleteCommand();
+            SqlDataAdapter.UpdateCommand = SqlCommandBuilder.GetUpdateCommand();
+            SqlDataAdapter.InsertCommand = SqlCommandBuilder.GetInsertCommand();
+            SqlDataAdapter.Update(this, TableName);
+            
+            // The table is cleared before refilling because Fill would otherwise merge the
+            // reloaded rows into the existing ones.
+            Tables[TableName].Clear();
+            SqlDataAdapter.Fill(this,TableName);
+            
+            return Tables[TableName];
+        }
+
+        /// <summary>
+        /// Quotes each dot-separated part of a table name, so "dbo.Orders" becomes
+        /// "[dbo].[Orders]". Existing brackets are stripped first to avoid double quoting. A null
+        /// or empty name is returned as is.
+        /// </summary>
+        private static string GuvenliIsim(string isim)
+        {
+            if (string.IsNullOrEmpty(isim))
+                return isim;
+            SqlCommandBuilder builder = new SqlCommandBuilder();
+            string[] parcalar = isim.Split('.');
+            for (int i = 0; i < parcalar.Length; i++)
+            {
+                string parca = parcalar[i].Trim().TrimStart('[').TrimEnd(']');
+                parcalar[i] = builder.QuoteIdentifier(parca);
+            }
+            return string.Join(".", parcalar);
+        }
+    }
+}
