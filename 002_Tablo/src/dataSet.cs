@@ -3,8 +3,7 @@ namespace Tablo
     using System;
     using System.Data;
     using System.Data.SqlClient;
-    using sql;
-    using ConfigOku;
+    using tabEkleLib.Utility;
     
     public class dataSet:DataSet
     {
