@@ -43,6 +43,11 @@ namespace tabEkleLib.Tests
             return (T)form.Controls.Find(ad, true).Single();
         }
 
+        public static string[] SilmeListesi(Form form)
+        {
+            return Bul<ComboBox>(form, "cmbTabSil").Items.Cast<string>().ToArray();
+        }
+
         public static tabEkle FormAc(List<string> kutular)
         {
             tabEkle form = null;

@@ -40,7 +40,7 @@ namespace tabEkleLib.Tests
                 Assert.StartsWith(": Bağlantı alınamadı: ", kutular[0]);
                 Assert.StartsWith(": Tablar yüklenirken hata oluştu:", kutular[1]);
                 Assert.True(form.Visible);
-                Assert.Empty(Bul<ComboBox>(form, "cmbTabSil").Items);
+                Assert.Empty(SilmeListesi(form));
             }
         }
     }
