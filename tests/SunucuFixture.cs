@@ -40,8 +40,8 @@ namespace tabEkleLib.Tests
         {
             Sql("DROP TABLE IF EXISTS [dbo].[_RefShopTab]");
             Sql(File.ReadAllText(Sema));
-            foreach (string satir in satirlar)
-                Sql("INSERT INTO _RefShopTab VALUES (" + satir + ")");
+            if (satirlar.Length > 0)
+                Sql("INSERT INTO _RefShopTab VALUES (" + string.Join("), (", satirlar) + ")");
         }
 
         public void Sql(string komut)
