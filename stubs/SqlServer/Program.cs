@@ -156,13 +156,9 @@ void Calistir(BinaryWriter w, string sql, List<SqliteParameter> parametreler, by
             {
                 for (int i = 0; i < n; i++)
                 {
-                    var s = sema.Rows[i];
-                    string temel = s["BaseColumnName"] as string;
-                    int tablo = tablolar.IndexOf(s["BaseTableName"] as string) + 1;
-                    byte durum = (byte)((s["IsKey"] is true ? 0x08 : 0) | (tablo == 0 ? 0x04 : 0)
-                        | (tablo > 0 && temel != r.GetName(i) ? 0x20 : 0));
-                    t.Write((byte)(i + 1)); t.Write((byte)tablo); t.Write(durum);
-                    if ((durum & 0x20) != 0) B(t, temel);
+                    int tablo = tablolar.IndexOf(sema.Rows[i]["BaseTableName"] as string) + 1;
+                    t.Write((byte)(i + 1)); t.Write((byte)tablo);
+                    t.Write((byte)((sema.Rows[i]["IsKey"] is true ? 0x08 : 0) | (tablo == 0 ? 0x04 : 0)));
                 }
             });
         }
@@ -192,7 +188,7 @@ void Calistir(BinaryWriter w, string sql, List<SqliteParameter> parametreler, by
         Done(w, doneTipi, 0x11, 0, r.RecordsAffected);
 }
 
-// RPC parametresi: ad, durum ve TYPE_INFO'dan sonra değer; int ve nvarchar/varchar türleri okunur.
+// RPC parametresi: ad, durum ve TYPE_INFO'dan sonra değer; int ve nvarchar türleri okunur.
 static (string, object) Parametre(byte[] v, ref int p)
 {
     string ad = Encoding.Unicode.GetString(v, p + 1, v[p] * 2);
@@ -202,16 +198,15 @@ static (string, object) Parametre(byte[] v, ref int p)
     {
         int boy = v[p + 1];
         p += 2 + boy;
-        return (ad, boy switch { 0 => null, 1 => v[p - 1], 2 => BitConverter.ToInt16(v, p - 2), 4 => BitConverter.ToInt32(v, p - 4), _ => (object)BitConverter.ToInt64(v, p - 8) });
+        return (ad, boy == 0 ? null : BitConverter.ToInt32(v, p - 4));
     }
-    if (tip != 0xE7 && tip != 0xA7 && tip != 0xEF && tip != 0xAF)
+    if (tip != 0xE7)
         throw new NotSupportedException("parametre tipi " + tip);
     int uzunluk = BitConverter.ToUInt16(v, p + 7);
     p += 9;
     if (uzunluk == 0xFFFF) return (ad, null);
     p += uzunluk;
-    var kodlama = tip == 0xE7 || tip == 0xEF ? Encoding.Unicode : Encoding.Latin1;
-    return (ad, kodlama.GetString(v, p - uzunluk, uzunluk));
+    return (ad, Encoding.Unicode.GetString(v, p - uzunluk, uzunluk));
 }
 
 static (byte, byte[]) Oku(NetworkStream ag)
