@@ -16,14 +16,14 @@ namespace tabEkleLib.Tests
     {
         readonly Process sunucu;
         readonly string configYolu = Path.Combine(Application.StartupPath, "config.ini");
-        public readonly string Sema;
+        readonly string sema;
         public readonly string BaglantiDizesi;
 
         public SunucuFixture()
         {
             var bin = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/', '\\'));
             string kok = bin.Parent.Parent.Parent.Parent.FullName;
-            Sema = Path.Combine(kok, "001_tabEkleLib", "_RefShopTab.sql");
+            sema = Path.Combine(kok, "001_tabEkleLib", "_RefShopTab.sql");
             string dll = Path.Combine(kok, "stubs", "SqlServer", "bin", bin.Parent.Name, "net10.0", "SqlServer.dll");
             sunucu = Process.Start(new ProcessStartInfo("dotnet", $"\"{dll}\" 0")
             {
@@ -39,7 +39,7 @@ namespace tabEkleLib.Tests
         public void Sifirla(params string[] satirlar)
         {
             Sql("DROP TABLE IF EXISTS [dbo].[_RefShopTab]");
-            Sql(File.ReadAllText(Sema));
+            Sql(File.ReadAllText(sema));
             if (satirlar.Length > 0)
                 Sql("INSERT INTO _RefShopTab VALUES (" + string.Join("), (", satirlar) + ")");
         }

@@ -62,7 +62,7 @@ void Oturum(TcpClient istemci)
                 bool rpc = tip == 0x03;
                 int p = BitConverter.ToInt32(veri, 0); // ALL_HEADERS atlanır
                 string sql;
-                var parametreler = new List<SqliteParameter>();
+                var parametreler = new List<(string ad, object deger)>();
                 if (!rpc)
                     sql = Encoding.Unicode.GetString(veri, p, veri.Length - p);
                 else
@@ -74,8 +74,7 @@ void Oturum(TcpClient istemci)
                     while (p < veri.Length)
                         degerler.Add(Parametre(veri, ref p));
                     sql = (string)degerler[0].deger;
-                    foreach (var (ad, deger) in degerler.Skip(2))
-                        parametreler.Add(new SqliteParameter(ad, deger ?? DBNull.Value));
+                    parametreler.AddRange(degerler.Skip(2));
                 }
                 byte ic = rpc ? (byte)0xFF : (byte)0xFD; // DONEINPROC ya da DONE
                 ushort son = 0;
@@ -124,11 +123,11 @@ void Oturum(TcpClient istemci)
 
 // Her sonuç kümesi COLMETADATA, (FMTONLY kapalıysa) ROW'lar ve gerçek satır sayılı DONE olarak gider;
 // browse modda TABNAME ve COLINFO temel tabloyu ve anahtar sütunları bildirir.
-void Calistir(BinaryWriter w, string sql, List<SqliteParameter> parametreler, byte doneTipi, bool fmtOnly, bool browse)
+void Calistir(BinaryWriter w, string sql, List<(string ad, object deger)> parametreler, byte doneTipi, bool fmtOnly, bool browse)
 {
     using var komut = new SqliteCommand(sql, db);
-    foreach (var p in parametreler)
-        komut.Parameters.Add(new SqliteParameter(p.ParameterName, p.Value));
+    foreach (var (ad, deger) in parametreler)
+        komut.Parameters.AddWithValue(ad, deger ?? DBNull.Value);
     using var r = komut.ExecuteReader();
     do
     {
