@@ -43,6 +43,11 @@ namespace tabEkleLib.Tests
                 Assert.Equal(new[] { "Başarılı: ✅ Tab başarıyla güncellendi." }, Cevapla(DialogResult.OK, ekle.PerformClick));
                 Assert.Equal(beklenen, sunucu.Satirlar());
 
+                // Sütuna sığmayan StrID ile güncelleme başarısız olur ve eski satır yerinde kalır.
+                Bul<TextBox>(form, "txtStrID128").Text = new string('x', 130);
+                Assert.StartsWith("Hata: ❌ Hata:\n", Assert.Single(Cevapla(DialogResult.OK, ekle.PerformClick)));
+                Assert.Equal(beklenen, sunucu.Satirlar());
+
                 Bul<TextBox>(form, "txtCodeName128").Text = " ";
                 Assert.Equal(new[] { "Eksik Bilgi: Lütfen tüm alanları doldurun." }, Cevapla(DialogResult.OK, ekle.PerformClick));
                 Assert.Equal(beklenen, sunucu.Satirlar());

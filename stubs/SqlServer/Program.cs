@@ -12,7 +12,7 @@ using Microsoft.Data.Sqlite;
 var db = new SqliteConnection("Data Source=:memory:");
 db.Open();
 foreach (string dosya in args.Skip(1))
-    using (var komut = new SqliteCommand(DboSil(File.ReadAllText(dosya)), db))
+    using (var komut = new SqliteCommand(SqliteIcin(File.ReadAllText(dosya)), db))
         komut.ExecuteNonQuery();
 
 var dinleyici = new TcpListener(IPAddress.Loopback, args.Length > 0 ? int.Parse(args[0]) : 1433);
@@ -24,13 +24,16 @@ while (true)
     new Thread(() => Oturum(istemci)) { IsBackground = true }.Start();
 }
 
-// T-SQL'den yalnız dbo. şema öneki atılır; köşeli adları, @parametreleri ve LIKE … ESCAPE'i SQLite okur.
-static string DboSil(string sql) => Regex.Replace(sql, @"(\[dbo\]|\bdbo)\s*\.\s*", "", RegexOptions.IgnoreCase);
+// T-SQL'den dbo. şema öneki atılır ve tablo tanımındaki (n)varchar(N) sütunlarına, SQL Server gibi
+// N'den uzun değeri reddeden bir CHECK eklenir; köşeli adları, @parametreleri ve LIKE … ESCAPE'i SQLite okur.
+static string SqliteIcin(string sql) => Regex.Replace(Regex.Replace(sql, @"(\[dbo\]|\bdbo)\s*\.\s*", "", RegexOptions.IgnoreCase),
+    @"(?<=[(,]\s*)(\[?\w+\]?)\s+n?varchar\s*\((\d+)\)", "$0 CHECK(length($1) <= $2)", RegexOptions.IgnoreCase);
 
 void Oturum(TcpClient istemci)
 {
     using var ag = istemci.GetStream();
     int paketBoyu = 4096;
+    long islem = 0;
     bool fmtOnly = false, browse = false;
     try
     {
@@ -84,7 +87,7 @@ void Oturum(TcpClient istemci)
                     {
                         // SET FMTONLY / NO_BROWSETABLE ifadeleri oturum bayraklarını değiştirir;
                         // aralarındaki SQL o anki bayraklarla çalışır.
-                        var parcalar = Regex.Split(DboSil(sql), @"\bSET\s+(FMTONLY|NO_BROWSETABLE)\s+(ON|OFF)\b\s*;?", RegexOptions.IgnoreCase);
+                        var parcalar = Regex.Split(SqliteIcin(sql), @"\bSET\s+(FMTONLY|NO_BROWSETABLE)\s+(ON|OFF)\b\s*;?", RegexOptions.IgnoreCase);
                         for (int i = 0; i < parcalar.Length; i += 3)
                         {
                             if (parcalar[i].Trim().Trim(';').Length > 0)
@@ -109,6 +112,26 @@ void Oturum(TcpClient istemci)
                 }
                 else
                     Done(w, 0xFD, son, 0, 0);
+            }
+            // İşlem isteği: başlat (5), onayla (7), geri al (8). Veritabanı tek SQLite bağlantısıdır, bu yüzden
+            // açık bir işlem sırasında öteki oturumların ifadeleri de onun içinde çalışır.
+            else if (tip == 0x0E)
+            {
+                ushort istek = BitConverter.ToUInt16(veri, BitConverter.ToInt32(veri, 0));
+                if (istek != 5 && istek != 7 && istek != 8)
+                    throw new NotSupportedException("işlem isteği " + istek);
+                lock (db)
+                    using (var komut = new SqliteCommand(istek == 5 ? "BEGIN" : istek == 7 ? "COMMIT" : "ROLLBACK", db))
+                        komut.ExecuteNonQuery();
+                if (istek == 5) islem++;
+                Token(w, 0xE3, t => // yeni işlem kimliği başlatmada, eskisi bitişte gider
+                {
+                    t.Write((byte)(istek == 5 ? 8 : istek + 2));
+                    if (istek != 5) t.Write((byte)0);
+                    t.Write((byte)8); t.Write(islem);
+                    if (istek == 5) t.Write((byte)0);
+                });
+                Done(w, 0xFD, 0, 0, 0);
             }
             else if (tip == 0x06) // ATTENTION
                 Done(w, 0xFD, 0x20, 0, 0);

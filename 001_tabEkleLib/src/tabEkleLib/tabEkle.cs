@@ -157,23 +157,24 @@ namespace tabEkleLib
 
             try
             {
-                // Delete and insert run on one connection without a transaction, so a failing
-                // insert leaves the old row already removed.
+                // Delete and insert run in one transaction; a failing insert leaves it uncommitted
+                // and closing the connection rolls it back, so the old row stays.
                 using (var conn = new SqlConnection(connectionString))
                 {
                     conn.Open();
+                    SqlTransaction islem = conn.BeginTransaction();
                     int silinen = 0;
 
                     // 1. Var mı kontrol et ve sil
                     using (var deleteCmd = new SqlCommand(
-                        "SELECT COUNT(*) FROM [dbo].[_RefShopTab] WHERE CodeName128 = @code", conn))
+                        "SELECT COUNT(*) FROM [dbo].[_RefShopTab] WHERE CodeName128 = @code", conn, islem))
                     {
                         deleteCmd.Parameters.AddWithValue("@code", codeName128);
                         if ((int)deleteCmd.ExecuteScalar() > 0)
                         {
                             // Varsa sil
                             using (var delCommand = new SqlCommand(
-                                "DELETE FROM [dbo].[_RefShopTab] WHERE CodeName128 = @code", conn))
+                                "DELETE FROM [dbo].[_RefShopTab] WHERE CodeName128 = @code", conn, islem))
                             {
                                 delCommand.Parameters.AddWithValue("@code", codeName128);
                                 silinen = delCommand.ExecuteNonQuery();
@@ -188,12 +189,13 @@ namespace tabEkleLib
                         VALUES (1, 15, @code, @group, @strid)";
 
                     // Service and Country are written as the fixed values 1 and 15 for every tab.
-                    using (SqlCommand insertCommand = new SqlCommand(insertQuery, conn))
+                    using (SqlCommand insertCommand = new SqlCommand(insertQuery, conn, islem))
                     {
                         insertCommand.Parameters.AddWithValue("@code", codeName128);
                         insertCommand.Parameters.AddWithValue("@group", refTabGroupCodeName);
                         insertCommand.Parameters.AddWithValue("@strid", strID128);
                         insertCommand.ExecuteNonQuery();
+                        islem.Commit();
 
                         string mesaj = silinen > 0 ? "güncellendi." : "eklendi.";  // Eklendi veya güncellendi mesajı
                         MessageBox.Show($"✅ Tab başarıyla {mesaj}", "Başarılı", MessageBoxButtons.OK, MessageBoxIcon.Information);
