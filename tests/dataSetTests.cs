@@ -24,6 +24,8 @@ namespace tabEkleLib.Tests
             sunucu.Sifirla("1, 15, 'MALL_PET_aaaaa', 'MALL_PET_GROUP1', 'S1'");
             using (var ds = new dataSet())
             {
+                // İkinci çağrı tabloyu yeniden yükler; satırlar iki kez görünmez.
+                ds.Tablo(ad);
                 DataTable tablo = ds.Tablo(ad);
                 Assert.Same(tablo, ds.Tables[ad]);
                 Assert.Equal(new object[] { 1, 15, "MALL_PET_aaaaa", "MALL_PET_GROUP1", "S1" }, Assert.Single(tablo.Rows.Cast<DataRow>()).ItemArray);

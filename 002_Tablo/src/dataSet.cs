@@ -23,7 +23,9 @@ namespace Tablo
             SqlCommand SqlCommand=new SqlCommand("select * from "+GuvenliIsim(sqlTabloIsmi),con);
             SqlDataAdapter SqlDataAdapter=new SqlDataAdapter(SqlCommand);
             // Fill names the loaded table after the argument, so Tables can find it under that
-            // same name.
+            // same name; a table loaded before is cleared first, as in Update, so a reload does
+            // not append its rows again.
+            Tables[sqlTabloIsmi]?.Clear();
             SqlDataAdapter.Fill(this, sqlTabloIsmi);
             return Tables[sqlTabloIsmi];
         }
