@@ -5,8 +5,8 @@ using tabEkleLib.Utility;
 using System.Data.SqlClient;
 
 /// <summary>
-/// Owns one open connection taken from the config; if setup fails the error is only shown and the
-/// field stays null, so later calls on it throw.
+/// Owns one open connection taken from the config; if setup fails the error is shown and then
+/// thrown on, so no instance is left with a null connection.
 /// </summary>
 internal class data : IDisposable
 {
@@ -25,14 +25,16 @@ internal class data : IDisposable
         catch (Exception)
         {
             MessageBox.Show("Hata: Bağlantı kurulamadı.");
+            throw;
         }
     }
 
     public SqlConnection GetConnection()
     {
-        // Hands out a fresh, unopened connection built from the same string, so callers own and
-        // dispose their own connection.
-        return new SqlConnection(conn.ConnectionString);
+        // Hands out a fresh, unopened connection built from the config's string (the opened
+        // connection's string no longer holds the password), so callers own and dispose their
+        // own connection.
+        return new SqlConnection(fonksiyon.GetConnectionString());
     }
 
     public void Dispose()
@@ -41,8 +43,7 @@ internal class data : IDisposable
         {
             conn.Close();
         }
-        // Closing first is redundant with Dispose but harmless; the null check covers a failed
-        // constructor.
+        // Closing first is redundant with Dispose but harmless.
         conn?.Dispose();
     }
 }
