@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Data.SqlClient;
 using System.Windows.Forms;
 using tabEkleLib.Utility;
 
@@ -38,7 +39,12 @@ namespace tabEkleLib.Utility
                     database = satir.Replace("database=", "").Trim();
             }
 
-            return new Fonksiyon($"Server={server};Database={database};User Id={user};Password={sifre};");
+            // The builder quotes values, so a ';' or quote in a value stays inside that value.
+            SqlConnectionStringBuilder baglanti = new SqlConnectionStringBuilder
+            {
+                DataSource = server, InitialCatalog = database, UserID = user, Password = sifre
+            };
+            return new Fonksiyon(baglanti.ConnectionString);
         }
     }
 }
