@@ -118,18 +118,22 @@ void Oturum(TcpClient istemci)
             else if (tip == 0x0E)
             {
                 ushort istek = BitConverter.ToUInt16(veri, BitConverter.ToInt32(veri, 0));
-                if (istek != 5 && istek != 7 && istek != 8)
-                    throw new NotSupportedException("işlem isteği " + istek);
+                var (ifade, ortam) = istek switch
+                {
+                    5 => ("BEGIN", (byte)8), 7 => ("COMMIT", (byte)9), 8 => ("ROLLBACK", (byte)10),
+                    _ => throw new NotSupportedException("işlem isteği " + istek)
+                };
                 lock (db)
-                    using (var komut = new SqliteCommand(istek == 5 ? "BEGIN" : istek == 7 ? "COMMIT" : "ROLLBACK", db))
+                    using (var komut = new SqliteCommand(ifade, db))
                         komut.ExecuteNonQuery();
-                if (istek == 5) islem++;
+                bool basla = istek == 5;
+                if (basla) islem++;
                 Token(w, 0xE3, t => // yeni işlem kimliği başlatmada, eskisi bitişte gider
                 {
-                    t.Write((byte)(istek == 5 ? 8 : istek + 2));
-                    if (istek != 5) t.Write((byte)0);
+                    t.Write(ortam);
+                    if (!basla) t.Write((byte)0);
                     t.Write((byte)8); t.Write(islem);
-                    if (istek == 5) t.Write((byte)0);
+                    if (basla) t.Write((byte)0);
                 });
                 Done(w, 0xFD, 0, 0, 0);
             }
