@@ -20,36 +20,36 @@ namespace Tablo
 
         public DataTable Tablo(string sqlTabloIsmi)
         {
-            SqlCommand SqlCommand=new SqlCommand("select * from "+GuvenliIsim(sqlTabloIsmi),con);
-            SqlDataAdapter SqlDataAdapter=new SqlDataAdapter(SqlCommand);
+            SqlCommand sqlCommand=new SqlCommand("select * from "+GuvenliIsim(sqlTabloIsmi),con);
+            SqlDataAdapter sqlDataAdapter=new SqlDataAdapter(sqlCommand);
             // Fill names the loaded table after the argument, so Tables can find it under that
             // same name; a table loaded before is cleared first, as in Update, so a reload does
             // not append its rows again.
             Tables[sqlTabloIsmi]?.Clear();
-            SqlDataAdapter.Fill(this, sqlTabloIsmi);
+            sqlDataAdapter.Fill(this, sqlTabloIsmi);
             return Tables[sqlTabloIsmi];
         }
 
         public DataTable Update(DataTable table)
         {
-            string TableName = table.TableName;
-            SqlCommand SqlCommand = new SqlCommand("select * from "+GuvenliIsim(TableName), con);
-            SqlDataAdapter SqlDataAdapter = new SqlDataAdapter(SqlCommand);
-            SqlCommandBuilder SqlCommandBuilder = new System.Data.SqlClient.SqlCommandBuilder(SqlDataAdapter);
+            string tableName = table.TableName;
+            SqlCommand sqlCommand = new SqlCommand("select * from "+GuvenliIsim(tableName), con);
+            SqlDataAdapter sqlDataAdapter = new SqlDataAdapter(sqlCommand);
+            SqlCommandBuilder sqlCommandBuilder = new SqlCommandBuilder(sqlDataAdapter);
             
             // The command builder derives these commands from the select, so the table needs a
             // primary key or unique column.
-            SqlDataAdapter.DeleteCommand = SqlCommandBuilder.GetDeleteCommand();
-            SqlDataAdapter.UpdateCommand = SqlCommandBuilder.GetUpdateCommand();
-            SqlDataAdapter.InsertCommand = SqlCommandBuilder.GetInsertCommand();
-            SqlDataAdapter.Update(this, TableName);
+            sqlDataAdapter.DeleteCommand = sqlCommandBuilder.GetDeleteCommand();
+            sqlDataAdapter.UpdateCommand = sqlCommandBuilder.GetUpdateCommand();
+            sqlDataAdapter.InsertCommand = sqlCommandBuilder.GetInsertCommand();
+            sqlDataAdapter.Update(this, tableName);
             
             // The table is cleared before refilling because Fill would otherwise merge the
             // reloaded rows into the existing ones.
-            Tables[TableName].Clear();
-            SqlDataAdapter.Fill(this,TableName);
+            Tables[tableName].Clear();
+            sqlDataAdapter.Fill(this,tableName);
             
-            return Tables[TableName];
+            return Tables[tableName];
         }
 
         /// <summary>
