@@ -166,11 +166,11 @@ namespace tabEkleLib
                     int silinen = 0;
 
                     // 1. Var mı kontrol et ve sil
-                    using (var deleteCmd = new SqlCommand(
+                    using (var countCmd = new SqlCommand(
                         "SELECT COUNT(*) FROM [dbo].[_RefShopTab] WHERE CodeName128 = @code", conn, islem))
                     {
-                        deleteCmd.Parameters.AddWithValue("@code", codeName128);
-                        if ((int)deleteCmd.ExecuteScalar() > 0)
+                        countCmd.Parameters.AddWithValue("@code", codeName128);
+                        if ((int)countCmd.ExecuteScalar() > 0)
                         {
                             // Varsa sil
                             using (var delCommand = new SqlCommand(
