@@ -1,8 +1,6 @@
-using System;
 using System.IO;
 using System.Data.SqlClient;
 using System.Windows.Forms;
-using tabEkleLib.Utility;
 
 namespace tabEkleLib.Utility
 {
