@@ -51,10 +51,10 @@ void Oturum(TcpClient istemci)
             {
                 int istenen = BitConverter.ToInt32(veri, 8);
                 string vt = Encoding.Unicode.GetString(veri, BitConverter.ToUInt16(veri, 68), BitConverter.ToUInt16(veri, 70) * 2);
-                Token(w, 0xE3, t => { t.Write((byte)1); B(t, vt); B(t, "master"); });
+                Token(w, 0xE3, t => { t.Write((byte)1); BVarchar(t, vt); BVarchar(t, "master"); });
                 Token(w, 0xE3, t => { t.Write((byte)7); t.Write((byte)5); t.Write(Harmanlama); t.Write((byte)0); });
-                Token(w, 0xAD, t => { t.Write(new byte[] { 1, 0x74, 0, 0, 4 }); B(t, "SqlServer stand-in"); t.Write(new byte[] { 11, 0, 0, 0 }); });
-                Token(w, 0xE3, t => { t.Write((byte)4); B(t, istenen.ToString()); B(t, paketBoyu.ToString()); });
+                Token(w, 0xAD, t => { t.Write(new byte[] { 1, 0x74, 0, 0, 4 }); BVarchar(t, "SqlServer stand-in"); t.Write(new byte[] { 11, 0, 0, 0 }); });
+                Token(w, 0xE3, t => { t.Write((byte)4); BVarchar(t, istenen.ToString()); BVarchar(t, paketBoyu.ToString()); });
                 Done(w, 0xFD, 0, 0, 0);
                 Gonder(ag, o.ToArray(), paketBoyu);
                 paketBoyu = istenen;
@@ -102,7 +102,7 @@ void Oturum(TcpClient istemci)
                 }
                 catch (SqliteException ex)
                 {
-                    Token(w, 0xAA, t => { t.Write(ex.SqliteErrorCode); t.Write((byte)1); t.Write((byte)16); US(t, ex.Message); B(t, "stand-in"); B(t, ""); t.Write(1); });
+                    Token(w, 0xAA, t => { t.Write(ex.SqliteErrorCode); t.Write((byte)1); t.Write((byte)16); UsVarchar(t, ex.Message); BVarchar(t, "stand-in"); BVarchar(t, ""); t.Write(1); });
                     son = 2;
                 }
                 if (rpc)
@@ -170,14 +170,14 @@ void Calistir(BinaryWriter w, string sql, List<(string ad, object deger)> parame
             w.Write(0); w.Write((ushort)0x09);
             if (tipler[i] == 's') { w.Write((byte)0xE7); w.Write((ushort)8000); w.Write(Harmanlama); }
             else w.Write(new byte[] { tipler[i] == 'f' ? (byte)0x6D : (byte)0x26, tipler[i] == 'i' ? (byte)4 : (byte)8 });
-            B(w, r.GetName(i));
+            BVarchar(w, r.GetName(i));
         }
         if (browse)
         {
             var sema = r.GetSchemaTable();
             var tablolar = sema.Rows.Cast<DataRow>().Select(s => s["BaseTableName"] as string)
                 .Where(t => !string.IsNullOrEmpty(t)).Distinct().ToList();
-            Token(w, 0xA4, t => { foreach (var ad in tablolar) { t.Write((byte)2); US(t, "dbo"); US(t, ad); } });
+            Token(w, 0xA4, t => { foreach (var ad in tablolar) { t.Write((byte)2); UsVarchar(t, "dbo"); UsVarchar(t, ad); } });
             Token(w, 0xA5, t =>
             {
                 for (int i = 0; i < n; i++)
@@ -284,9 +284,9 @@ static void Done(BinaryWriter w, byte tip, ushort durum, ushort komut, long sayi
     w.Write(tip); w.Write(durum); w.Write(komut); w.Write(sayi);
 }
 
-static void B(BinaryWriter w, string s) { w.Write((byte)s.Length); w.Write(Encoding.Unicode.GetBytes(s)); }
+static void BVarchar(BinaryWriter w, string s) { w.Write((byte)s.Length); w.Write(Encoding.Unicode.GetBytes(s)); }
 
-static void US(BinaryWriter w, string s) { w.Write((ushort)s.Length); w.Write(Encoding.Unicode.GetBytes(s)); }
+static void UsVarchar(BinaryWriter w, string s) { w.Write((ushort)s.Length); w.Write(Encoding.Unicode.GetBytes(s)); }
 
 partial class Program
 {
